@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class WorldLB : MonoBehaviour
 {
-    private string dreamloWebserviceURL = "http://dreamlo.com/lb/";
+    public string dreamloWebserviceURL = "http://dreamlo.com/lb/";
     public string privateCode = string.Empty;	// fill these in with the codes Dreamlo.com gave you
     public string publicCode = string.Empty;
 

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// The score of a game. A kill is worth 100 times the combo, which starts at 1.
+/// </summary>
+public class Score : MonoBehaviour {
+	
+	public static Score instace;
+	
+	public int kills=0;
+	public int score=0;
+	public int combo=1;
+	
+	void Awake(){
+		instace=this;
+	}
+	
+	public void SetCombo(){
+		combo++;
+	}
+}
