@@ -110,7 +110,7 @@ public class PlayerTests:SceneTest{
 	}
 
 	[Fact]
-	public void PausedFreezesTheDashAndItsCooldown(){
+	public void PausedFreezesTheDash(){
 		Frames(66);
 		Tap(440,400);
 		StaticVariables.PAUSED=true;
