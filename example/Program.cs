@@ -13,7 +13,7 @@ public static class Program{
 			Input.touches=new[]{new Touch{position=new Vector2(float.Parse(xy[0]),float.Parse(xy[1])),phase=TouchPhase.Began}};
 			DashScene.Run(2);
 		}
-		Console.WriteLine("score "+Score.instace.score+", kills "+Score.instace.kills+", combo "+Score.instace.combo);
+		Console.WriteLine("score "+Score.instance.score+", kills "+Score.instance.kills+", combo "+Score.instance.combo);
 		foreach(Renderer r in UnityEngine.Object.FindObjectsOfType<Renderer>()){
 			if(r.enabled)Console.WriteLine(r.gameObject.name+" "+r.transform.position+" "+(r is SpriteRenderer s?s.sprite.name:r.GetComponent<TextMesh>().text));
 		}

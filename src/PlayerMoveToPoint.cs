@@ -108,10 +108,10 @@ public class PlayerMoveToPoint : MonoBehaviour {
 			
 			SoundControl.instance.Play("die");
 			
-			Score.instace.kills++;
+			Score.instance.kills++;
 			// This uses the combo from before SetCombo updates it.
-			Score.instace.score+=100*Score.instace.combo;
-			Score.instace.SetCombo();
+			Score.instance.score+=100*Score.instance.combo;
+			Score.instance.SetCombo();
 			
 			Destroy(obj);
 	    }

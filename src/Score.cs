@@ -5,14 +5,14 @@ using UnityEngine;
 /// </summary>
 public class Score : MonoBehaviour {
 	
-	public static Score instace;
+	public static Score instance;
 	
 	public int kills=0;
 	public int score=0;
 	public int combo=1;
 	
 	void Awake(){
-		instace=this;
+		instance=this;
 	}
 	
 	public void SetCombo(){

@@ -63,9 +63,9 @@ public class PlayerTests:SceneTest{
 		Assert.Null(GameObject.Find("Ninja2"));
 		Assert.Equal(new[]{"Ninja3"},Find<EnemyManager>("Enemy_Manager").enemies.Select(e=>e.name));
 		// 100 for the first kill of the dash, 200 for the second.
-		Assert.Equal(300,Score.instace.score);
-		Assert.Equal(2,Score.instace.kills);
-		Assert.Equal(3,Score.instace.combo);
+		Assert.Equal(300,Score.instance.score);
+		Assert.Equal(2,Score.instance.kills);
+		Assert.Equal(3,Score.instance.combo);
 		Assert.Equal(1,Said("sound: playerSlice"));
 		Assert.Equal(2,Said("sound: die"));
 		Assert.Equal("playerStanding",Sprite("PlayerSprite"));
@@ -84,7 +84,7 @@ public class PlayerTests:SceneTest{
 		Assert.Equal("playerDashLeft",Sprite("PlayerSprite"));
 		Frames(4);
 		Assert.Equal(-7.5f,player.transform.position.x,3);
-		Assert.Equal(0,Score.instace.kills+Score.instace.score);
+		Assert.Equal(0,Score.instance.kills+Score.instance.score);
 		Assert.Equal(3,Find<EnemyManager>("Enemy_Manager").enemies.Count);
 		Assert.Equal(0,Said("sound: die"));
 	}
@@ -117,10 +117,10 @@ public class PlayerTests:SceneTest{
 		Frames(60);
 		Assert.Equal(-.83f,player.transform.position.x,2);
 		Assert.Equal("playerDashRight",Sprite("PlayerSprite"));
-		Assert.Equal(0,Score.instace.kills);
+		Assert.Equal(0,Score.instance.kills);
 		StaticVariables.PAUSED=false;
 		Frames(3);
-		Assert.Equal(2,Score.instace.kills);
+		Assert.Equal(2,Score.instance.kills);
 		Assert.Equal("playerStanding",Sprite("PlayerSprite"));
 	}
 
