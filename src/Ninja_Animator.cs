@@ -118,12 +118,12 @@ public class Ninja_Animator : MonoBehaviour {
 				// SortYonZ rewrites the world z every step and would cancel the parent's +2 z
 				// shift, so it is removed first.
 				Destroy(GetComponent<SortYonZ>());
-				transform.parent.transform.position=new Vector3(transform.parent.transform.position.x,transform.parent.transform.position.y,transform.parent.transform.position.z+2);
+				transform.parent.position=new Vector3(transform.parent.position.x,transform.parent.position.y,transform.parent.position.z+2);
 			}
 			// Alpha is 11 - animTimer: opaque at 10 seconds and zero at 11 seconds. The object is
 			// destroyed at 11.5.
 			if(animTimer>10)
-				image.GetComponent<Renderer>().material.color=new Color(image.GetComponent<Renderer>().material.color.r,image.GetComponent<Renderer>().material.color.g,image.GetComponent<Renderer>().material.color.b,11-animTimer);
+				image.material.color=new Color(image.material.color.r,image.material.color.g,image.material.color.b,11-animTimer);
 			if(animTimer>11.5f)
 				Destroy(transform.parent.gameObject);
 		}

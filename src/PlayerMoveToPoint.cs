@@ -27,8 +27,7 @@ public class PlayerMoveToPoint : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		theDelay=delay;
-		GameObject obj=GameObject.Find("Enemy_Manager");
-		manager=(EnemyManager)obj.GetComponent(typeof(EnemyManager));
+		manager=GameObject.Find("Enemy_Manager").GetComponent<EnemyManager>();
 		
 		anim=transform.parent.GetComponentInChildren<Player_Animator>();
 	}
