@@ -20,7 +20,7 @@ public class Leaderboards : MonoBehaviour
 	/// <summary>
 	/// 0 waits for the top list, 1 waits for the player's own entry, and 2 means finished.
 	/// </summary>
-	private int once;
+	private int stage;
 
 	public struct Scoring
 	{
@@ -58,7 +58,7 @@ public class Leaderboards : MonoBehaviour
 
 	void Update ()
 	{
-		if (once == 1)
+		if (stage == 1)
 		{
 			// This waits for the reply started by LoadSinglePlayer. It stays waiting when no
 			// usable name was stored, because highScores was cleared.
@@ -72,10 +72,10 @@ public class Leaderboards : MonoBehaviour
 					yourScore.text = v.score.ToString();
 					yourScore.GetComponent<Renderer>().enabled = true;
 				}
-				once++;
+				stage++;
 			}
 		}
-		else if (once == 0)
+		else if (stage == 0)
 		{
 			if (highScores != string.Empty)
 			{
@@ -90,7 +90,7 @@ public class Leaderboards : MonoBehaviour
 					scores[cnt].GetComponent<Renderer>().enabled = true;
 					cnt++;
 				}
-				once++;
+				stage++;
 				string s = PlayerPrefs.GetString("playerName");
 				if (s != string.Empty && s != "Name") // filled in name ?
 				{

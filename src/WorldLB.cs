@@ -22,7 +22,7 @@ public class WorldLB : MonoBehaviour
 	/// Progress through the download: 0 waits for the top list, 1 waits for the player's own entry,
 	/// and 2 means both are shown so Update does nothing more.
 	/// </summary>
-	private int once;
+	private int stage;
 	private string headerText;
 
 	public struct Scoring
@@ -55,7 +55,7 @@ public class WorldLB : MonoBehaviour
 	{
 		// GetSingleScore clears highScores first, so this waits for the single-player reply. When
 		// no name is stored the text stays empty and the own-entry labels stay hidden.
-		if (once == 1)
+		if (stage == 1)
 		{
 			if (highScores != string.Empty)
 			{
@@ -67,10 +67,10 @@ public class WorldLB : MonoBehaviour
 					yourScore.text = v.score.ToString();
 					yourScore.GetComponent<Renderer>().enabled = true;
 				}
-				once++;
+				stage++;
 			}
 		}
-		else if (once == 0)
+		else if (stage == 0)
 		{
 			if (highScores != string.Empty)
 			{
@@ -86,7 +86,7 @@ public class WorldLB : MonoBehaviour
 					scores[cnt].GetComponent<Renderer>().enabled = true;
 					cnt++;
 				}
-				once++;
+				stage++;
 				string s = PlayerPrefs.GetString("playerName");
 				if (s != string.Empty && s != "Name") // filled in name ?
 				{
