@@ -124,7 +124,7 @@ public class Leaderboards : MonoBehaviour
 	IEnumerator GetSingleScore(string playerName)
 	{
 		highScores = string.Empty;
-		WWW www = new WWW(dreamloWebserviceURL + publicCode + "/pipe-get/" + WWW.EscapeURL(playerName) + ""); // search playername in cloud
+		WWW www = new WWW(dreamloWebserviceURL + publicCode + "/pipe-get/" + WWW.EscapeURL(playerName)); // search playername in cloud
 		yield return www;
 		highScores = www.text;
 	} 
@@ -153,7 +153,7 @@ public class Leaderboards : MonoBehaviour
 		return temp;
 	}
 
-    // Convert from dreamlo raw string to Score[] array
+    // Convert from dreamlo raw string to Scoring[] array
     public Scoring[] ToScoreArray()
     {
 		string[] rows = ToStringArray();

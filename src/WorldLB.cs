@@ -123,7 +123,7 @@ public class WorldLB : MonoBehaviour
 	{
 		highScores = string.Empty;
 		// Escaping keeps spaces and reserved characters in the name from breaking the URL path.
-		WWW www = new WWW(dreamloWebserviceURL + publicCode + "/pipe-get/" + WWW.EscapeURL(playerName) + ""); // search playername in cloud
+		WWW www = new WWW(dreamloWebserviceURL + publicCode + "/pipe-get/" + WWW.EscapeURL(playerName)); // search playername in cloud
 		yield return www;
 		highScores = www.text;
 	} 
@@ -154,7 +154,7 @@ public class WorldLB : MonoBehaviour
 		return temp;
 	}
 
-    // Convert from dreamlo raw string to Score[] array
+    // Convert from dreamlo raw string to Scoring[] array
     public Scoring[] ToScoreArray()
     {
 		string[] rows = ToStringArray();
